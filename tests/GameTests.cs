@@ -79,6 +79,7 @@ public class GameTests {
 
   [Fact]
   public void GameOverWithAWinnerOrADraw() {
+    Play("Pause");
     Find<Fighter>("FighterA").Hurt(100);
     Assert.StartsWith(@"NoGame ""B has won! \o/""", Play("resume"));
     Assert.True(Time.timeScale == 0 && GameObject.Find("Menu"));
