@@ -22,7 +22,7 @@ public class GameTests {
   public void OpenStopsTimeUnderTheMenu() {
     BuildScene();
     Assert.True(Time.timeScale == 0 && GameObject.Find("Menu"));
-    Assert.StartsWith("NoGame", Play("0"));
+    Assert.StartsWith("NoGame", Play("Pause"));
   }
 
   [Fact]
@@ -84,6 +84,7 @@ public class GameTests {
     Assert.StartsWith(@"NoGame ""B has won! \o/""", Play("resume"));
     Assert.True(Time.timeScale == 0 && GameObject.Find("Menu"));
     Find<Fighter>("FighterB").Hurt(100);
+    Play("Pause");
     Assert.StartsWith(@"NoGame ""It is a draw!""", Play("resume"));
   }
 }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: what the scripts and the example call.
+// Stands in for Unity: what the scripts and the example call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,9 +52,7 @@ public class Component : Object {
   public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
 
-public class Behaviour : Component { }
-
-public class MonoBehaviour : Behaviour { }
+public class MonoBehaviour : Component { }
 
 public class Transform : Component {
   public Vector3 position, localScale = new(1, 1, 1);

@@ -33,7 +33,7 @@ public class GameLogic : MonoBehaviour {
   }
 
   private void Update() {
-    if(Input.GetButtonDown("Pause")) {
+    if(status != Status.NoGame && Input.GetButtonDown("Pause")) {
       PauseGame();
     }
   }
