@@ -42,7 +42,7 @@ public class Fighter : MonoBehaviour {
   }
 
   private void Shoot() {
-    var bullet = Instantiate(bulletPrefab, transform.position + transform.up, new Quaternion()) as Bullet;
+    var bullet = Instantiate(bulletPrefab, transform.position + transform.up, new Quaternion());
     bullet.Shoot(transform.up * bulletFireSpeed, 10);
   }
 
