@@ -1,4 +1,4 @@
-// The start: plays Unity's part: the scene, the frame loop, typed input, a status line.
+// Plays Unity's part: the scene, the frame loop, typed input, a status line.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The jobs, played through the example.
+// Plays the game through the example.
 using UnityEngine;
 using Xunit;
 using static Example;
